@@ -1,0 +1,269 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+/// <summary>
+/// Drives the player car: a timed countdown, then arrow-key steering and a forward push each frame.
+/// A crash spins the car and reloads the level; reaching the finish loads the next one.
+/// </summary>
+public class carmv : MonoBehaviour
+{
+    public Rigidbody2D body;
+    bool up;
+    bool ryes;
+    bool lyes;
+    bool noyes;
+    public Transform cameraTransform;
+    Vector3 carrot;
+    public GameObject carset;
+    public AudioClip honkClip;
+    public AudioClip carcrash;
+    bool adj;
+    bool wongame;
+    bool adj1;
+    bool accident;
+    bool start;
+    float dis;
+    float speed;
+    bool crashsh;
+    public Vector2 off = new Vector2(0, 35);
+    float sp;
+    AudioSource asc;
+    public Transform one;
+    public Transform two;
+    public Transform three;
+    public Transform win;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+        carrot = body.transform.eulerAngles;
+        ryes = lyes =noyes= false;
+        asc = GetComponent<AudioSource>();
+        wongame = false;
+        // The finish collider is switched on again whenever the level starts.
+        win.transform.GetComponent<BoxCollider2D>().enabled=true;
+        // The countdown shows one, two and three two seconds apart, each with a honk. Input is
+        // ignored until BeginRace sets start at six seconds.
+        Invoke("onesh", 0f);
+        Invoke("twosh", 2f);
+        Invoke("threesh", 4f);
+        Invoke("BeginRace", 6f);
+
+
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The camera stays 12 units ahead of the car on the y axis, with x and z fixed.
+        cameraTransform.position = new Vector3(0.27f, body.position.y + 12f, -36f);
+        if (!accident&&start) {
+            // The default forward push of (0, 35) is applied every frame. Key handling below can
+            // override it within the same frame.
+            body.velocity = off;
+            if (adj)
+            {
+                // After a right turn ends, the tilt eases back to upright. 360 and 0 are the same
+                // angle for LerpAngle.
+                float temporaryAngle = Mathf.LerpAngle(body.transform.eulerAngles.z, 360, Time.deltaTime);
+                body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, temporaryAngle);
+            }
+            if (adj1) {
+                float temporaryAngle = Mathf.LerpAngle(body.transform.eulerAngles.z, 0, Time.deltaTime);
+                body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, temporaryAngle);
+            }
+
+            // These flags are set by rightyes and leftyes and cleared by StopTurning. Until then,
+            // the turn repeats every frame.
+            if (ryes)
+            {
+
+                rightyes();
+            }
+            else if (lyes)
+            {
+                leftyes();
+            }
+
+            // GetAxis returns values from -1 to 1, so holding Up gives a speed of at most 30.
+            float axisMove = Input.GetAxis("Vertical")*30.0f;
+
+            Vector2 e = new Vector2(0f, 1.0f);
+
+            if (Input.GetKey(KeyCode.UpArrow))
+            {
+
+
+                body.velocity = e * axisMove;
+
+            }
+            if (Input.GetKey(KeyCode.Escape)) {
+                Application.Quit();
+            }
+            if (Input.GetKeyUp(KeyCode.UpArrow))
+            {
+                body.velocity = e * axisMove / 4;
+                Invoke("velzero", 4f);
+            }
+
+            if (Input.GetKey(KeyCode.RightArrow))
+            {
+
+                body.velocity = new Vector2(15f, body.velocity.y);
+                // The car tilts one degree per frame, so the turn rate depends on frame rate.
+                body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z - 1);
+
+                adj = false;
+            }
+            if (Input.GetKeyUp(KeyCode.RightArrow))
+            {
+                body.velocity = new Vector2(0, body.velocity.y);
+                adj = true;
+
+            }
+            if (Input.GetKeyUp(KeyCode.LeftArrow)) {
+
+                body.velocity = new Vector2(0, body.velocity.y);
+                adj1 = true;
+
+            }
+            // This runs after the right-arrow code, so when both keys are held, the left turn sets
+            // the final velocity.
+            if (Input.GetKey(KeyCode.LeftArrow))
+            {
+
+                body.velocity = new Vector2(-15f, body.velocity.y);
+                body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z + 1);
+                adj1 = false;
+            }
+        }
+        else if(start)
+        {
+            // crashsh makes the crash sound play only once per crash. The scene reload resets it.
+            if (!crashsh) {
+                transform.GetComponent<AudioSource>().PlayOneShot(carcrash, 1.0f);
+                crashsh = true;
+            }
+            
+            // The car spins 10 degrees per frame until the reload.
+            body.transform.Rotate(0,0,10f);
+        }
+    }
+    public void upyes()
+    {
+        up = true;
+    }
+
+
+
+    public void ReleaseUp()
+    {
+        up = false;
+    }
+
+
+
+    public void velzero()
+    {
+        body.velocity = new Vector2(0f,0f);
+    }
+
+
+
+    public void rightyes()
+    {
+
+        body.velocity = new Vector2(15f, body.velocity.y);
+        body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x,body.transform.eulerAngles.y,body.transform.eulerAngles.z-1);
+
+        adj = false;
+        ryes=true;
+
+
+
+    }
+
+
+
+    public void StopTurning()
+    {
+        body.velocity = new Vector2(0, body.velocity.y);
+        lyes = ryes = false;
+        adj = true;
+    }
+
+
+
+    public void leftyes()
+    {
+        body.velocity = new Vector2(-15f, body.velocity.y);
+        body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z + 1);
+        adj = false;
+        lyes = true;
+    }
+    public void reload() {
+        // Once the finish is reached, a reload still pending from an earlier crash does nothing.
+        if (!wongame) {
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
+
+    }
+    public void nscene() {
+        // LoadScene only takes effect on a later frame. Each following check still sees the
+        // current scene, so only one branch fires.
+        Scene scene = SceneManager.GetActiveScene();
+        if (scene.name == "s1") {
+            SceneManager.LoadScene("s2");
+        }
+        Scene scene1 = SceneManager.GetActiveScene();
+        if (scene1.name == "s2")
+        {
+            SceneManager.LoadScene("s3");
+
+        }
+        if (SceneManager.GetActiveScene().name == "s3")
+        {
+            SceneManager.LoadScene("homescreen");
+        }
+    }
+    void OnCollisionEnter2D(Collision2D other)
+    {
+        if (other.transform.name.Contains("win"))
+        {
+            print("won");
+            Invoke("nscene", 1f);
+            // Setting wongame stops later collisions from counting as crashes.
+            wongame = true;
+
+        }
+        else if(!wongame){
+            print("collision");
+            accident = true;
+            Invoke("reload", 3f);
+        }
+    }
+    public void onesh() {
+        one.gameObject.SetActive(true);
+        transform.GetComponent<AudioSource>().PlayOneShot(honkClip, 0.3f);
+
+    }
+    public void twosh() {
+        two.gameObject.SetActive(true);
+        one.gameObject.SetActive(false);
+        transform.GetComponent<AudioSource>().PlayOneShot(honkClip, 0.3f);
+    }
+    public void threesh() {
+        two.gameObject.SetActive(false);
+        three.gameObject.SetActive(true);
+        transform.GetComponent<AudioSource>().PlayOneShot(honkClip, 0.3f);
+
+    }
+    public void BeginRace() {
+        three.gameObject.SetActive(false);
+        start = true;
+        asc.Play();
+        // The engine sound keeps looping for the rest of the race.
+        asc.loop = true;
+    }
+}
