@@ -214,8 +214,13 @@ namespace UnityEngine
         public static void Collide(GameObject a, GameObject b)
         {
             if (a.GetComponent<BoxCollider2D>()?.enabled == false || b.GetComponent<BoxCollider2D>()?.enabled == false) return;
-            foreach (var m in a.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnCollisionEnter2D", new Collision2D { gameObject = b });
-            foreach (var m in b.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnCollisionEnter2D", new Collision2D { gameObject = a });
+            Hit(a, b);
+            Hit(b, a);
+        }
+
+        static void Hit(GameObject self, GameObject other)
+        {
+            foreach (var m in self.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnCollisionEnter2D", new Collision2D { gameObject = other });
         }
 
         public static void Press(KeyCode key) => Input.held.Add(key);
