@@ -9,25 +9,25 @@ public class carmv : MonoBehaviour
 {
     public Rigidbody2D body;
     bool up;
-    bool ryes;
-    bool lyes;
+    bool turningRight;
+    bool turningLeft;
     bool noyes;
     public Transform cameraTransform;
-    Vector3 carrot;
+    Vector3 carRotation;
     public GameObject carset;
     public AudioClip honkClip;
     public AudioClip carcrash;
-    bool adj;
+    bool straighten;
     bool wongame;
-    bool adj1;
+    bool straightenAfterLeftKey;
     bool accident;
     bool start;
     float dis;
     float speed;
-    bool crashsh;
+    bool crashSoundPlayed;
     public Vector2 off = new Vector2(0, 35);
     float sp;
-    AudioSource asc;
+    AudioSource audioSource;
     public Transform one;
     public Transform two;
     public Transform three;
@@ -36,9 +36,9 @@ public class carmv : MonoBehaviour
     void Start()
     {
 
-        carrot = body.transform.eulerAngles;
-        ryes = lyes =noyes= false;
-        asc = GetComponent<AudioSource>();
+        carRotation = body.transform.eulerAngles;
+        turningRight = turningLeft =noyes= false;
+        audioSource = GetComponent<AudioSource>();
         wongame = false;
         // The finish collider is switched on again whenever the level starts.
         win.transform.GetComponent<BoxCollider2D>().enabled=true;
@@ -62,26 +62,26 @@ public class carmv : MonoBehaviour
             // The default forward push of (0, 35) is applied every frame. Key handling below can
             // override it within the same frame.
             body.velocity = off;
-            if (adj)
+            if (straighten)
             {
                 // After a right turn ends, the tilt eases back to upright. 360 and 0 are the same
                 // angle for LerpAngle.
                 float temporaryAngle = Mathf.LerpAngle(body.transform.eulerAngles.z, 360, Time.deltaTime);
                 body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, temporaryAngle);
             }
-            if (adj1) {
+            if (straightenAfterLeftKey) {
                 float temporaryAngle = Mathf.LerpAngle(body.transform.eulerAngles.z, 0, Time.deltaTime);
                 body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, temporaryAngle);
             }
 
             // These flags are set by rightyes and leftyes and cleared by StopTurning. Until then,
             // the turn repeats every frame.
-            if (ryes)
+            if (turningRight)
             {
 
                 rightyes();
             }
-            else if (lyes)
+            else if (turningLeft)
             {
                 leftyes();
             }
@@ -114,18 +114,18 @@ public class carmv : MonoBehaviour
                 // The car tilts one degree per frame, so the turn rate depends on frame rate.
                 body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z - 1);
 
-                adj = false;
+                straighten = false;
             }
             if (Input.GetKeyUp(KeyCode.RightArrow))
             {
                 body.velocity = new Vector2(0, body.velocity.y);
-                adj = true;
+                straighten = true;
 
             }
             if (Input.GetKeyUp(KeyCode.LeftArrow)) {
 
                 body.velocity = new Vector2(0, body.velocity.y);
-                adj1 = true;
+                straightenAfterLeftKey = true;
 
             }
             // This runs after the right-arrow code, so when both keys are held, the left turn sets
@@ -135,15 +135,15 @@ public class carmv : MonoBehaviour
 
                 body.velocity = new Vector2(-15f, body.velocity.y);
                 body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z + 1);
-                adj1 = false;
+                straightenAfterLeftKey = false;
             }
         }
         else if(start)
         {
-            // crashsh makes the crash sound play only once per crash. The scene reload resets it.
-            if (!crashsh) {
+            // crashSoundPlayed makes the crash sound play only once per crash. The scene reload resets it.
+            if (!crashSoundPlayed) {
                 transform.GetComponent<AudioSource>().PlayOneShot(carcrash, 1.0f);
-                crashsh = true;
+                crashSoundPlayed = true;
             }
             
             // The car spins 10 degrees per frame until the reload.
@@ -177,8 +177,8 @@ public class carmv : MonoBehaviour
         body.velocity = new Vector2(15f, body.velocity.y);
         body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x,body.transform.eulerAngles.y,body.transform.eulerAngles.z-1);
 
-        adj = false;
-        ryes=true;
+        straighten = false;
+        turningRight=true;
 
 
 
@@ -189,8 +189,8 @@ public class carmv : MonoBehaviour
     public void StopTurning()
     {
         body.velocity = new Vector2(0, body.velocity.y);
-        lyes = ryes = false;
-        adj = true;
+        turningLeft = turningRight = false;
+        straighten = true;
     }
 
 
@@ -199,8 +199,8 @@ public class carmv : MonoBehaviour
     {
         body.velocity = new Vector2(-15f, body.velocity.y);
         body.transform.eulerAngles = new Vector3(body.transform.eulerAngles.x, body.transform.eulerAngles.y, body.transform.eulerAngles.z + 1);
-        adj = false;
-        lyes = true;
+        straighten = false;
+        turningLeft = true;
     }
     public void reload() {
         // Once the finish is reached, a reload still pending from an earlier crash does nothing.
@@ -262,8 +262,8 @@ public class carmv : MonoBehaviour
     public void BeginRace() {
         three.gameObject.SetActive(false);
         start = true;
-        asc.Play();
+        audioSource.Play();
         // The engine sound keeps looping for the rest of the race.
-        asc.loop = true;
+        audioSource.loop = true;
     }
 }
