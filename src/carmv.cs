@@ -89,13 +89,11 @@ public class carmv : MonoBehaviour
             // GetAxis returns values from -1 to 1, so holding Up gives a speed of at most 30.
             float axisMove = Input.GetAxis("Vertical")*30.0f;
 
-            Vector2 e = new Vector2(0f, 1.0f);
-
             if (Input.GetKey(KeyCode.UpArrow))
             {
 
 
-                body.velocity = e * axisMove;
+                body.velocity = Vector2.up * axisMove;
 
             }
             if (Input.GetKey(KeyCode.Escape)) {
@@ -103,7 +101,7 @@ public class carmv : MonoBehaviour
             }
             if (Input.GetKeyUp(KeyCode.UpArrow))
             {
-                body.velocity = e * axisMove / 4;
+                body.velocity = Vector2.up * axisMove / 4;
                 Invoke("velzero", 4f);
             }
 
@@ -166,7 +164,7 @@ public class carmv : MonoBehaviour
 
     public void velzero()
     {
-        body.velocity = new Vector2(0f,0f);
+        body.velocity = Vector2.zero;
     }
 
 
@@ -210,19 +208,17 @@ public class carmv : MonoBehaviour
 
     }
     public void nscene() {
-        // LoadScene only takes effect on a later frame. Each following check still sees the
-        // current scene, so only one branch fires.
+        // The active scene is read once, so only one branch fires.
         Scene scene = SceneManager.GetActiveScene();
         if (scene.name == "s1") {
             SceneManager.LoadScene("s2");
         }
-        Scene scene1 = SceneManager.GetActiveScene();
-        if (scene1.name == "s2")
+        if (scene.name == "s2")
         {
             SceneManager.LoadScene("s3");
 
         }
-        if (SceneManager.GetActiveScene().name == "s3")
+        if (scene.name == "s3")
         {
             SceneManager.LoadScene("homescreen");
         }

@@ -117,6 +117,8 @@ namespace UnityEngine
 
     public record struct Vector2(float x, float y)
     {
+        public static Vector2 up => new(0, 1);
+        public static Vector2 zero => new(0, 0);
         public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
     }
