@@ -12,7 +12,7 @@ public class scarr : MonoBehaviour
     {
         for (int i = 0; i < length; i++)
         {
-            objarr[i] = Instantiate(obj) as Transform;
+            objarr[i] = Instantiate(obj);
             // Copies are stacked 8 units apart going up, all at z = -3.
             objarr[i].position = new Vector3(obj.position.x, obj.position.y + i * 8, -3);
             
