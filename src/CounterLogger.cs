@@ -3,19 +3,19 @@ using UnityEngine;
 public class CounterLogger : MonoBehaviour
 {
     public GameObject obj;
-    CounterHolder fclass;
+    CounterHolder holder;
     void Start()
     {
         // obj must carry a CounterHolder component.
-        fclass  = obj.GetComponent<CounterHolder>();
-        print(fclass.counter);
+        holder  = obj.GetComponent<CounterHolder>();
+        print(holder.counter);
     }
 
     // Update is called once per frame
     void Update()
     {
         // The first value printed in Update is 11.
-        fclass.counter++;
-        print(fclass.counter);
+        holder.counter++;
+        print(holder.counter);
     }
 }
