@@ -8,10 +8,10 @@ using UnityEngine.SceneManagement;
 public class LevelSelectMenu : MonoBehaviour
 {
     public Transform one, two, three;
-    Graphic gs;
+    Graphic graphic;
     Color col;
     Color orgcolor;
-    int i = 1;
+    int level = 1;
 
     // Start is called before the first frame update
     void Start()
@@ -28,60 +28,60 @@ public class LevelSelectMenu : MonoBehaviour
     }
     public void onest()
     {
-        i = 1;
+        level = 1;
         // Each item must carry a Graphic component.
-        gs = one.GetComponent<Graphic>();
+        graphic = one.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = col;
+        graphic.color = col;
         twonl();
         threenl();
     }
     public void twost()
     {
-        i = 2;
-        gs = two.GetComponent<Graphic>();
+        level = 2;
+        graphic = two.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = col;
+        graphic.color = col;
         onenl();
         threenl();
     }
     public void twonl()
     {
-        gs = two.GetComponent<Graphic>();
+        graphic = two.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = Color.white;
+        graphic.color = Color.white;
     }
     public void threenl()
     {
-        gs = three.GetComponent<Graphic>();
+        graphic = three.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = Color.white;
+        graphic.color = Color.white;
     }
     public void onenl()
     {
-        gs = one.GetComponent<Graphic>();
+        graphic = one.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = Color.white;
+        graphic.color = Color.white;
     }
     public void threest()
     {
-        i=3;
-        gs = three.GetComponent<Graphic>();
+        level=3;
+        graphic = three.GetComponent<Graphic>();
         col = Color.green;
-        gs.color = col;
+        graphic.color = col;
         twonl();
         onenl();
     }
     /// <summary>
-    /// If i is not 1, 2 or 3, nothing is loaded.
+    /// If level is not 1, 2 or 3, nothing is loaded.
     /// </summary>
     public void scene()
     {
-        if(i==1)
+        if(level==1)
         { SceneManager.LoadScene("s1"); }
-        else if (i == 2)
+        else if (level == 2)
         { SceneManager.LoadScene("s2"); }
-        else if (i == 3)
+        else if (level == 3)
             SceneManager.LoadScene("s3");
 
     }
