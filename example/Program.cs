@@ -48,8 +48,8 @@ static void Countdown()
         Run(1.98f);
     }
     Run(0.04f);
-    var asc = car.GetComponent<AudioSource>();
-    Console.WriteLine("played: " + string.Join(", ", asc.played.Select(c => c.name)) + (asc.loop ? ", looping" : ""));
+    var audioSource = car.GetComponent<AudioSource>();
+    Console.WriteLine("played: " + string.Join(", ", audioSource.played.Select(c => c.name)) + (audioSource.loop ? ", looping" : ""));
 }
 
 static void Position(string where) => Console.WriteLine($"car {where}: {car.transform.position}");
